@@ -7,10 +7,8 @@ using NExternClickPropBtnMenu = NCharts.ExternClickPropBtnMenuHandler;
 using NItemPropArea = NCharts.ItemPropArea;
 using NItemPropBtn = NCharts.ItemPropBtn;
 using NItemCtrlBase = NCharts.ItemCtrlBase;
-using NRectItemText = NCharts.RectItemText;
 
 using nwpProfiler;
-using Micaps.AddIn.ModeSection;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing;

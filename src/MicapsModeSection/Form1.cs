@@ -2216,9 +2216,9 @@ namespace MicapsModeSection
         }
 
         /// <summary>
-        /// Gives a rect at 0,0 whose size is the spread of the X and Y values, e.g. X from 2 to 10
-        /// and Y from 0 to 5 give 8 by 5. Returns false for null or empty input so callers skip
-        /// drawing.
+        /// Gives a rect at 0,0 whose size is the spread of the X and Y positions the steps add up
+        /// to (the first step is ignored), e.g. X steps {0, 3, 5} (positions 0, 3, 8) and Y steps
+        /// {0, 5} give 8 by 5. Returns false for null or empty input so callers skip drawing.
         /// </summary>
         bool GetMsProjRect(float[] xju, float[] yju, ref RectangleF projToRect)
         {

@@ -2,12 +2,9 @@ using System.Windows;
 using System.Drawing.Drawing2D;
 using System.IO.Compression;
 
-using MapDrawer;
 using nwpProfiler;
 
 using NCharts;
-using NcLayer = NCharts.CustLayer;
-using renvofen.micaps3;
 
 namespace MicapsModeSection
 {  

@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO.Compression;
 
-using MapDrawer;
 using nwpProfiler;
 
 using NCharts;
-using NcLayer = NCharts.CustLayer;
-using renvofen.micaps3;
 
 namespace MicapsModeSection
 {

@@ -1,7 +1,5 @@
 using Micaps.Base;
 using Micaps.Base.Gui;
-using Micaps.Base.UIControl;
-using Micaps.StyleManagement;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;

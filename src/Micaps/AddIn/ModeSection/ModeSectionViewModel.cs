@@ -10,13 +10,10 @@ using Micaps.Base.Gui;
 using Micaps.Base.Services;
 using Micaps.Command;
 using Micaps.Core;
-using Micaps.StyleManagement;
-using Micaps.Base.UIControl;
 using Micaps.Util;
 using Micaps.Message;
 using Micaps.Msg;
 using System.Collections.Generic;
-using Micaps.Base.ViewModels;
 namespace Micaps.AddIn.ModeSection
 {
     /// <summary>

@@ -4,12 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Xml.Linq;
-using nmc.micaps3;
-using nmc.micaps3.datamanager;
+using renvofen.micaps3;
 using Micaps.Message;
 using Micaps.Msg;
 using nwpProfiler;
-using Console = Micaps.Core.MyConsole;
 using Micaps.Framework;
 using MicapsModeSection;
 
@@ -68,11 +66,11 @@ namespace Micaps.AddIn.ModeSection
             mb.Command = "MouseEventMessage";
             mb.UserData = mem;
 
-            // FALL and VERTICAL sections take two points, ELEVATION only one; a left click that
-            // reaches the count finishes drawing.
-            m_modeTypeDict.Add(EModeType.FALL, new ModeTypeData(2));
-            m_modeTypeDict.Add(EModeType.ELEVATION, new ModeTypeData(1));
-            m_modeTypeDict.Add(EModeType.VERTICAL, new ModeTypeData(2));
+            // Time-horizontal and space-vertical sections take two points, time-vertical only
+            // one; a left click that reaches the count finishes drawing.
+            m_modeTypeDict.Add(EModeType.eTime, new ModeTypeData(2));
+            m_modeTypeDict.Add(EModeType.eTimeVertical, new ModeTypeData(1));
+            m_modeTypeDict.Add(EModeType.eSpaceVertical, new ModeTypeData(2));
         }
 
         #endregion
