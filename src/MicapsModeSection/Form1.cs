@@ -1191,8 +1191,10 @@ namespace MicapsModeSection
                 }
                 ii++;
             }
-            // If the type name is not found the selection is unchanged, so the current mode stays
-            // as it was.
+            // If the type name is not found the current mode is selected again, so it stays as it
+            // was and loads.
+            if (ii == m_modeTypeDict.Count)
+                this.cbModeType.SelectedIndex = m_curModeIdx;
             m_curModeIdx = cbModeType.SelectedIndex;
 
             UpdateDrawingBtnStatus();
@@ -1944,7 +1946,7 @@ namespace MicapsModeSection
                                     {
                                         ModeSectionNDAdapter.AdaptMSIsoLineToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider,
                                                                            projToRect, layer.layerInfo.elementInfo.labelColor, layer.layerInfo.elementInfo.labelShadowed,
-                                                                           false, bIsSpace, bRvsTimeAsisForTme,
+                                                                           showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAsisForTme,
                                                                            -1, -1, -1, fIsoSpacing);
                                         modeTypeInfo.stateInfo.elementInfo.bRefresh = false;
                                         _IsoStartVal = ModeSectionNDAdapter.IsoStartVal;
@@ -2010,6 +2012,7 @@ namespace MicapsModeSection
                             string setValus = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
                             if ((_setDictKey.ContainsKey(modeTypeInfo.LayerCount()) == false && modeTypeInfo.LayerCount() - 1 == i) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
                             {
+                                _setDictKey.Remove(modeTypeInfo.LayerCount());
                                 _setDictKey.Add(modeTypeInfo.LayerCount(), setValus);
 
                                 //为了再次打开图像，双击的时候能够获取上次编辑的数据
