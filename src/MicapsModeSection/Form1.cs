@@ -233,6 +233,17 @@ namespace MicapsModeSection
                 
             };
             m_windMenus = new PropBtnMenuItemColumn(4, "风向杆", windMenusItems);
+
+            // Every Form1 shares those items, so a closed view takes its handlers off them.
+            this.Disposed += delegate
+            {
+                colorMenuItems[5].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuPickColorHandler;
+                colorMenuItems[6].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuFontColorHandler;
+                surfaceMenusItems[0].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuSurfaceLineHandler;
+                propertyMenusItem[0].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuPropertyHandler;
+                toolMenuItems[1].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuDeleteHandler;
+                windMenusItems[0].ExternClickPropBtnMenuEvent -= ExternPropBtnMenuWindHandler;
+            };
         }
 
         bool bIsLines = false;
@@ -241,27 +252,26 @@ namespace MicapsModeSection
         /// Called before a layer's menu opens. Contour and fill layers get the contour and property
         /// columns; wind layers get the wind column; other layers get them only when bProperties is
         /// set. The flags set on BtnMenuLoadItem choose which of the two styles the menu offers to
-        /// switch to.
+        /// switch to; the layer behind the button decides them.
         /// </summary>
         void ExternCtrlMgrMenuPrepareHandle(ItemCtrlBase ctrl, ItemPropArea area, ItemPropBtn btn)
         {
+            EElementShowType showType = CurModeBasicInfo.Layer(btn.SubData as ItemDataSubGraphics).layerInfo.elementInfo.showType;
             //等值线 和 颜色 菜单
             if ((btn.SubData.AdditionalInfo is LabeledLinesInfo || btn.SubData.AdditionalInfo is SplashFillsInfo) && btn.SubData.Visible)
             { 
-                // bIsLines holds what the last contour toggle returned, so the menu offers the
-                // other style.
-                if (bIsLines)
+                // A filled layer is offered lines and a contour layer filled bands.
+                if (showType == EElementShowType.eSplash)
                     BtnMenuLoadItem.bSplash = true;
                 else
                     BtnMenuLoadItem.bLines = true;
                 this.m_itemCtrlMgr.MenuColumns = new PropBtnMenuItemColumn[] { NColorMenus, NToolMenus, NIsoMenus, NPropertyMenus };
             }
-            else if (CurModeBasicInfo.stateInfo.elementInfo.showType == EElementShowType.eWind
-                     || CurModeBasicInfo.stateInfo.elementInfo.showType == EElementShowType.eWindVane)//回调函数用多个菜单列
+            else if (showType == EElementShowType.eWind
+                     || showType == EElementShowType.eWindVane)//回调函数用多个菜单列
             {
-                // bIsWind holds what the last wind toggle returned, so the menu offers the other
-                // wind style.
-                if(bIsWind)
+                // The wind item names the layer's current style: barbs for eWindVane.
+                if (showType == EElementShowType.eWindVane)
                     BtnMenuLoadItem.bIsWindVane = true;
                 else
                     BtnMenuLoadItem.bIsWind = true;
@@ -271,7 +281,7 @@ namespace MicapsModeSection
             {
                 if(CurModeBasicInfo.stateInfo.elementInfo.bProperties)
                 {
-                    if(bIsLines)
+                    if (showType == EElementShowType.eSplash)
                         BtnMenuLoadItem.bSplash = true;
                     else
                         BtnMenuLoadItem.bLines = true;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -96,6 +98,31 @@ namespace ModeSection.Tests
                 Thread.Sleep(5);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Runs body and hands every modal dialog it opens to answer as soon as the dialog shows;
+        /// answer must close it (set DialogResult or click one of its buttons). Returns how many
+        /// dialogs opened.
+        /// </summary>
+        public static int AnswerDialogs(Action<Form> answer, Action body)
+        {
+            List<Form> answered = new List<Form>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 20;
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && !answered.Contains(form));
+                    if (dialog == null)
+                        return;
+                    answered.Add(dialog);
+                    answer(dialog);
+                };
+                timer.Start();
+                body();
+            }
+            return answered.Count;
         }
 
         public static T Find<T>(Control root, string name) where T : Control
