@@ -246,8 +246,6 @@ namespace MicapsModeSection
             };
         }
 
-        bool bIsLines = false;
-        bool bIsWind = false;//是否用风向杆的方式显示数据
         /// <summary>
         /// Called before a layer's menu opens. Contour and fill layers get the contour and property
         /// columns; wind layers get the wind column; other layers get them only when bProperties is
@@ -435,13 +433,13 @@ namespace MicapsModeSection
         }
 
         /// <summary>
-        /// Toggles between contour lines and filled contours for the layer, remembers the result
-        /// for the next menu, and redraws from data already loaded.
+        /// Toggles between contour lines and filled contours for the layer and redraws from data
+        /// already loaded.
         /// </summary>
         bool ExternPropBtnMenuSurfaceLineHandler(PropBtnMenuItem menuBtn, ItemCtrlBase ctrl, ItemPropArea area, ItemPropBtn btn)
         {
             ItemDataSubGraphics subData = (btn.SubData as ItemDataSubGraphics);
-            bIsLines = CurModeBasicInfo.SetLayerInfoType(CurModeBasicInfo.Layer(subData));
+            CurModeBasicInfo.SetLayerInfoType(CurModeBasicInfo.Layer(subData));
             UpdateSectionData(CurModeBasicInfo);
             return true;
         }
@@ -452,7 +450,7 @@ namespace MicapsModeSection
         bool ExternPropBtnMenuWindHandler(PropBtnMenuItem menuBtn, ItemCtrlBase ctrl, ItemPropArea area, ItemPropBtn btn)
         {
             ItemDataSubGraphics subData = (btn.SubData as ItemDataSubGraphics);
-            bIsWind = CurModeBasicInfo.SetWindInfoType(CurModeBasicInfo.Layer(subData));
+            CurModeBasicInfo.SetWindInfoType(CurModeBasicInfo.Layer(subData));
             UpdateSectionData(CurModeBasicInfo);
             return true;
         }
