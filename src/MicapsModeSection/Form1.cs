@@ -1471,22 +1471,8 @@ namespace MicapsModeSection
             }
         }
 
-        /// <summary>
-        /// A sub-mode, element or level other than layer 0's starts the section again with one
-        /// layer of the chosen element.
-        /// </summary>
         void OnBtnReloadData(object sender, EventArgs e)
         {
-            ModeTypeInfo mtbi = CurModeBasicInfo;
-            LayerState state = CurLayerState;
-            LayerState first = mtbi.LayerCount() > 0 ? mtbi.Layer(0).layerInfo : null;
-            if (first == null || first.nSubModeIdx != state.nSubModeIdx || first.elementInfo.name != state.elementInfo.name || first.elementInfo.level != state.elementInfo.level)
-            {
-                while (mtbi.LayerCount() > 0)
-                    mtbi.RemoveLayer(mtbi.Layer(0));
-                _getDictKey.Clear();
-                mtbi.AddLayer(new ModeLayer(state, CreateMSDataProvider(mtbi.modeType), mtbi.modeType == EModeType.eTime));
-            }
             ReloadData(true);
         }
 

@@ -105,8 +105,9 @@ namespace ModeSection.Tests
         }
 
         /// <summary>
-        /// A reload with a 48 h interval, cancelled as soon as its worker runs. The worker first waits
-        /// for the cancel, as on a slow data share, so the load is still running when it comes.
+        /// A reload with a 48 h interval and another element chosen, cancelled as soon as its worker
+        /// runs. The worker first waits for the cancel, as on a slow data share, so the load is still
+        /// running when it comes.
         /// </summary>
         [Fact]
         public void CancelledReloadKeepsThePreviousChart()
@@ -125,9 +126,11 @@ namespace ModeSection.Tests
                 Button reload = Ui.Find<Button>(f, "btnReload");
                 f.ViewStateChangedEvent += loading => { if (loading) Click(f, "LoadingCancelBtn"); };
                 Ui.Find<ComboBox>(f, "cbTimeInterval").SelectedItem = "48";
+                Ui.Find<ComboBox>(f, "cbElementList").SelectedItem = "TMP";
 
                 Ui.Load(f, reload.PerformClick);
                 Assert.True(Ui.PumpUntil(() => reload.Enabled), "the reload button stays disabled");
+                Assert.Same(sub, Sub(f));
                 Assert.Same(points, sub.DataPoints);
                 Assert.Same(lines, sub.AdditionalInfo);
                 Assert.Contains(f.CurModeBasicInfo.gCtrl, Chart(f).Controls.Cast<Control>());

@@ -181,7 +181,7 @@ namespace ModeSection.Tests
         }
 
         [Fact]
-        public void ReloadUsesTheChosenIntervalForecastElementAndLevel()
+        public void ReloadKeepsEachLayerAndTakesTheChosenTimesAndForecast()
         {
             Ui.WithForm(() => Open("时间水平"), f =>
             {
@@ -198,8 +198,8 @@ namespace ModeSection.Tests
                 Assert.Equal(new[] { "07-09 08", "07-11 08" }, times);
                 Assert.Empty(Sub(f).DataPoints ?? new SDataPoint[0]);    // no sample file has forecast 000
 
-                Assert.Equal("TMP 850", read);
-                Assert.Equal(FileValue("TMP", "850", "24070908", 110, 30), value, 3);
+                Assert.Equal(("HGT 500", 1), (read, f.CurModeBasicInfo.LayerCount()));
+                Assert.Equal(FileValue("HGT", "500", "24070908", 110, 30), value, 3);
             });
         }
 
