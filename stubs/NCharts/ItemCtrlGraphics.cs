@@ -119,10 +119,7 @@ namespace NCharts
                     using (Font font = new Font(Font, label.bold ? FontStyle.Bold : FontStyle.Regular))
                     {
                         pen.DashStyle = DashStyle.Dot;
-                        if (bAxisX)
-                            g.DrawLine(pen, pos, m_plot.Top, pos, m_plot.Bottom);
-                        else
-                            g.DrawLine(pen, m_plot.Left, pos, m_plot.Right, pos);
+                        DrawAcross(g, pen, pos, bAxisX);
                         if (string.IsNullOrEmpty(label.text))
                             continue;
                         if (bAxisX)
@@ -132,6 +129,15 @@ namespace NCharts
                     }
                 }
             }
+        }
+
+        // A vertical line across the plot at screen x pos, or a horizontal one at screen y pos.
+        void DrawAcross(Graphics g, Pen pen, float pos, bool bAxisX)
+        {
+            if (bAxisX)
+                g.DrawLine(pen, pos, m_plot.Top, pos, m_plot.Bottom);
+            else
+                g.DrawLine(pen, m_plot.Left, pos, m_plot.Right, pos);
         }
 
         void DrawFills(Graphics g, SplashFillsInfo info)
@@ -302,10 +308,7 @@ namespace NCharts
                 using (SolidBrush brush = new SolidBrush(line.color))
                 {
                     pen.DashStyle = line.dashStyle;
-                    if (bAxisX)
-                        g.DrawLine(pen, pos, m_plot.Top, pos, m_plot.Bottom);
-                    else
-                        g.DrawLine(pen, m_plot.Left, pos, m_plot.Right, pos);
+                    DrawAcross(g, pen, pos, bAxisX);
                     if (string.IsNullOrEmpty(line.label))
                         continue;
                     if (bAxisX)

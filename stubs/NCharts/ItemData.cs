@@ -35,7 +35,7 @@ namespace NCharts
     }
 
     /// <summary>
-    /// A label on an axis at a chart position, drawn with a grid line when showGrid is set.
+    /// A label on an axis at a chart position, drawn with a grid line across the plot.
     /// </summary>
     public struct SLabel
     {

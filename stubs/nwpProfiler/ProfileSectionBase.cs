@@ -257,8 +257,9 @@ namespace nwpProfiler
 
             if (pts.Length < 2)
                 return false;
-            PointF st = GetSampleLineDir(pts) == 0 ? pts[0] : pts[1];
-            PointF end = GetSampleLineDir(pts) == 0 ? pts[1] : pts[0];
+            int dir = GetSampleLineDir(pts);
+            PointF st = pts[dir];
+            PointF end = pts[1 - dir];
             double len = Distance(st, end);
             int n = 2;
             if (data.step > 0)

@@ -10,6 +10,7 @@ using MicapsModeSection;
 using MicapsModeSection.Solletor;
 using NCharts;
 using Xunit;
+using static ModeSection.Tests.Ui;
 
 namespace ModeSection.Tests
 {
@@ -20,11 +21,6 @@ namespace ModeSection.Tests
         static Form1 Open(string element, string type = "时间水平")
         {
             return new Form1(type, "SAMPLE", element, "500", new DateTime(2024, 7, 10, 8, 0, 0));
-        }
-
-        static ItemDataSubGraphics Sub(Form1 f, int layer = 0)
-        {
-            return f.CurModeBasicInfo.Layer(layer).graphSubData;
         }
 
         static ItemCtrlMgr Chart(Form1 f)
@@ -84,11 +80,6 @@ namespace ModeSection.Tests
         static Customer Grid(Form dialog)
         {
             return Field<Customer>(dialog, "cus");
-        }
-
-        static void Click(Control root, string button)
-        {
-            Ui.Find<Button>(root, button).PerformClick();
         }
 
         // Pixels of the chart's screenshot in HGT's blue (0, 0, 255).

@@ -10,6 +10,7 @@ using MicapsModeSection;
 using NCharts;
 using nwpProfiler;
 using Xunit;
+using static ModeSection.Tests.Ui;
 
 namespace ModeSection.Tests
 {
@@ -27,11 +28,6 @@ namespace ModeSection.Tests
         static ItemDataGraphics Graph(Form1 f)
         {
             return f.CurModeBasicInfo.dataGraph;
-        }
-
-        static ItemDataSubGraphics Sub(Form1 f, int layer = 0)
-        {
-            return f.CurModeBasicInfo.Layer(layer).graphSubData;
         }
 
         // The node value at chart position x, y (fails when there is no node there).
@@ -70,11 +66,6 @@ namespace ModeSection.Tests
         {
             ComboBox cb = Ui.Find<ComboBox>(f, combo);
             cb.SelectedIndex = cb.Items.IndexOf(text);
-        }
-
-        static void Click(Form1 f, string button)
-        {
-            Ui.Find<Button>(f, button).PerformClick();
         }
 
         static void Type(Form1 f, string[] boxes, params string[] values)

@@ -129,5 +129,15 @@ namespace ModeSection.Tests
         {
             return (T)root.Controls.Find(name, true)[0];
         }
+
+        public static void Click(Control root, string button)
+        {
+            Find<Button>(root, button).PerformClick();
+        }
+
+        public static NCharts.ItemDataSubGraphics Sub(Form1 f, int layer = 0)
+        {
+            return f.CurModeBasicInfo.Layer(layer).graphSubData;
+        }
     }
 }
