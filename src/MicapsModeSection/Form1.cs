@@ -328,6 +328,7 @@ namespace MicapsModeSection
 
                     SetSubDataColor(subData, colorDialog.Color);
                     ctrl.ReLayout();
+                    break;
                 }
             }
             return true;
@@ -354,6 +355,7 @@ namespace MicapsModeSection
                     // Looked up again through Layer(subData); the same layer as subDataItem.
                     CurModeBasicInfo.Layer(subData).layerInfo.elementInfo.labelColor = colorDialog.Color;//将颜色写入st_element中的labelColor，保存图片的时候调用上次的颜色
                     ctrl.ReLayout();
+                    break;
                 }
             }
             return true;
@@ -733,8 +735,8 @@ namespace MicapsModeSection
         }
         /// <summary>
         /// Reads AddIns\ModeSection\ModeSectionConfig.xml under the startup folder. A missing file
-        /// leaves every table as it was; any exception stops reading where it happened. It returns
-        /// true in every case.
+        /// leaves every table as it was; any exception stops reading where it happened and is shown.
+        /// It returns true in every case.
         /// </summary>
         bool LoadConfig()
         {
@@ -867,6 +869,7 @@ namespace MicapsModeSection
                 catch (Exception ex)
                 {
                     string s = ex.Message;
+                    MessageBox.Show(s);
                 }
 
             }
@@ -1634,12 +1637,14 @@ namespace MicapsModeSection
         }
 
         /// <summary>
-        /// Runs on the UI thread. Redraws only when every tracked load is done and none was
-        /// cancelled; a cancelled load keeps the chart from before.
+        /// Runs on the UI thread. A failed read is shown first. Redraws only when every tracked load
+        /// is done and none was cancelled; a cancelled load keeps the chart from before.
         /// </summary>
         void BgLoaderCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             BackgroundWorker p_Worker = sender as BackgroundWorker;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
             if (m_workingBWDict.ContainsKey(p_Worker))
             {
                 m_workingBWDict[p_Worker].isDone = true;
@@ -2598,11 +2603,15 @@ namespace MicapsModeSection
         }
 
         /// <summary>
-        /// Parses the four text boxes and throws on text that is not a number. The host is told the
+        /// Parses the four text boxes; when one holds no number nothing changes. The host is told the
         /// line before the section is redrawn from loaded data.
         /// </summary>
         private void butLine_Click(object sender, EventArgs e)
         {
+            float n;
+            if (!float.TryParse(txtStartptlon.Text.Trim(), out n) || !float.TryParse(txtStartptlat.Text.Trim(), out n)
+                || !float.TryParse(txtEndptlon.Text.Trim(), out n) || !float.TryParse(txtEndptlat.Text.Trim(), out n))
+                return;
             //重绘
             if (UpdateChartLonLatEvent != null)
             {
@@ -2619,6 +2628,9 @@ namespace MicapsModeSection
 
         private void butPoint_Click(object sender, EventArgs e)
         {
+            float n;
+            if (!float.TryParse(txtLongitudePoint.Text.Trim(), out n) || !float.TryParse(txtLatitudePoint.Text.Trim(), out n))
+                return;
             //重绘
             if (UpdateChartLonLatEvent != null)
             {
@@ -2634,6 +2646,10 @@ namespace MicapsModeSection
 
         private void butSpaceVertical_Click(object sender, EventArgs e)
         {
+            float n;
+            if (!float.TryParse(txtSVStartptlon.Text.Trim(), out n) || !float.TryParse(txtSVStartptlat.Text.Trim(), out n)
+                || !float.TryParse(txtSVEndptlon.Text.Trim(), out n) || !float.TryParse(txtSVEndptlat.Text.Trim(), out n))
+                return;
             //重绘
             if (UpdateChartLonLatEvent != null)
             {

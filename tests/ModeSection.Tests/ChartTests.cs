@@ -134,13 +134,16 @@ namespace ModeSection.Tests
         {
             Ui.WithForm(() => Open("HGT"), f =>
             {
+                // With a second layer each dialog still opens once, for the layer clicked.
+                Ui.Find<ComboBox>(f, "cbElementList").SelectedItem = "TMP";
+                Ui.Load(f, () => Click(f, "btnAdd"));
                 Choose(f, "红色");
                 AssertColour(f, Color.Red);
                 // One dialog: the item's own click (a second dialog) is skipped after Form1's handler.
                 Assert.Equal(1, Ui.AnswerDialogs(d => PickColour(d, Color.Teal), () => Choose(f, "选择颜色")));
                 AssertColour(f, Color.Teal);
 
-                Ui.AnswerDialogs(d => PickColour(d, Color.Orange), () => Choose(f, "字体颜色"));
+                Assert.Equal(1, Ui.AnswerDialogs(d => PickColour(d, Color.Orange), () => Choose(f, "字体颜色")));
                 Assert.All(Lines(f), l => Assert.Equal(Color.Orange.ToArgb(), l.labelColor.ToArgb()));
                 AssertColour(f, Color.Teal);
             });
@@ -231,6 +234,23 @@ namespace ModeSection.Tests
 
                 Ui.Load(f, () => Click(f, "btnReload"));
                 Assert.Equal(auto, Lines(f).Select(l => l.value));
+            });
+        }
+
+        /// <summary>
+        /// Settings on the filled second layer only: the reload redraws both layers, the filled one filled.
+        /// </summary>
+        [Fact]
+        public void ReloadWithSettingsOnAFilledLayerKeepsItFilled()
+        {
+            Ui.WithForm(() => Open("HGT"), f =>
+            {
+                Ui.Find<ComboBox>(f, "cbElementList").SelectedItem = "TMP";
+                Ui.Load(f, () => Click(f, "btnAdd"));
+                Ui.AnswerDialogs(d => Click(d, "btEnsure"), () => Choose(f, "高级设置", 1));
+                Ui.Load(f, () => Click(f, "btnReload"));
+                Assert.IsType<LabeledLinesInfo>(Sub(f).AdditionalInfo);
+                Assert.IsType<SplashFillsInfo>(Sub(f, 1).AdditionalInfo);
             });
         }
 

@@ -235,6 +235,9 @@ namespace ModeSection.Tests
                     Assert.Equal(0, loads);
                 };
 
+                // A box without a number: nothing is located and the host is not told.
+                Type(f, LineBoxes, "", "35", "120", "40");
+                locate("butLine");
                 Type(f, LineBoxes, "115", "35", "120", "40");
                 locate("butLine");
                 Assert.Equal(FileValue("HGT", "500", "24070908", 120, 40), At(f, 0, Pos(Graph(f).LabelY, "120,40")), 3);
@@ -282,6 +285,12 @@ namespace ModeSection.Tests
             Ui.WithForm(() => Open("空间垂直", "TMP", "850", "NOPE"), f =>
             {
                 Assert.Equal("时间水平 SAMPLE HGT 100", selection(f));
+            });
+            // An unknown section type: the first type, on the given element and level, loaded.
+            Ui.WithForm(() => Open("NOPE", "TMP", "850"), f =>
+            {
+                Assert.Equal("时间水平 SAMPLE TMP 850", selection(f));
+                Assert.Equal(FileValue("TMP", "850", "24070908", 110, 30), At(f, 0, 0), 3);
             });
         }
 

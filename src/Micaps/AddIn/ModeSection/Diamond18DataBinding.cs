@@ -51,9 +51,9 @@ namespace Micaps.AddIn.ModeSection
         }
 
         /// <summary>
-        /// Reads only the first line. A first field of 0 means not this format. Otherwise fields 2
-        /// and 3 must be "diamond" and "18", for example "diamond 18 ...", which gives 18; anything
-        /// else gives 9999.
+        /// Reads only the first line. A first field (the token count) below 2 means not this format.
+        /// Otherwise fields 2 and 3 must be "diamond" and "18", for example "diamond 18 ...", which
+        /// gives 18; anything else gives 9999.
         /// </summary>
         private int GetDataType(string fileName)
         {
@@ -62,9 +62,8 @@ namespace Micaps.AddIn.ModeSection
             sr.Dispose();
             sr.Close();
             string[] strArrayLya = renvofen.micaps3.GlobalRes.ToStringArrayLYA(str, " ");
-            // A non-numeric first field makes Convert.ToInt32 throw, and a line with fewer than
-            // three fields throws an index exception.
-            if (Convert.ToInt32(strArrayLya[0]) == 0)
+            // The first field is the token count, so fields 2 and 3 exist from two tokens on.
+            if (Convert.ToInt32(strArrayLya[0]) < 2)
                 return 9999;
             else if(strArrayLya[1] == "diamond" &&
                 strArrayLya[2]=="18")

@@ -152,7 +152,7 @@ namespace Micaps.AddIn.ModeSection
         /// <summary>
         /// Opens a view from a message. The list needs at least five items: four strings passed on
         /// as given, then a date parsed with the current culture. A null or short list, or an
-        /// unreadable date, throws.
+        /// unreadable date, throws before the layer is created.
         /// </summary>
         internal static void CreateSection2(List<string> list)
         {
@@ -172,9 +172,10 @@ namespace Micaps.AddIn.ModeSection
             // forward with its current content.
             if (view == null)
             {
+                DateTime date = Convert.ToDateTime(list[4]);
                 instance.CreateChart();
 
-                view = new ModeSectionRenderView(list[0], list[1], list[2], list[3],Convert.ToDateTime(list[4]));
+                view = new ModeSectionRenderView(list[0], list[1], list[2], list[3], date);
 
                 //注册绘图启用事件
                 view.DrawingEnableChanged += instance.view_DrawingEnableChanged;

@@ -317,7 +317,8 @@ namespace Micaps.AddIn.ModeSection
         {
             m_bLastManipEnable = map.ViewWidget.GLPainterCtrl.IsCamManipEnabled();
 
-            if (mouseId != MouseLeftButton)
+            // Nothing is drawn or moved until NotifyModeTypeChanged has picked a mode type.
+            if (mouseId != MouseLeftButton || null == m_curModeTypeData)
             {
                 return;
             }
@@ -326,7 +327,7 @@ namespace Micaps.AddIn.ModeSection
             m_LBtnClickPt.X = x;
             m_LBtnClickPt.Y = y;
             // Snapshot taken at button-down; a whole-line drag offsets from it, so moves never
-            // accumulate. Requires a selected mode type.
+            // accumulate.
             m_LBtnDownWorldPts = m_curModeTypeData.worldPts.ToArray();
 
             if (!IsDrawingEnabled)
@@ -371,7 +372,7 @@ namespace Micaps.AddIn.ModeSection
                 case MouseRightButton:
                     // Right click cancels: an unfinished line is replaced by the backup taken when
                     // drawing began.
-                    if (IsDrawingEnabled)
+                    if (IsDrawingEnabled && null != m_curModeTypeData)
                     {
                         CancelDrawing();
                         NotifyViewEndDrawing();
@@ -395,7 +396,7 @@ namespace Micaps.AddIn.ModeSection
                     ((System.Windows.Forms.Control)(map.ViewWidget)).Refresh();
                 }
             }
-            else
+            else if (null != m_curModeTypeData)
             {
                 List<PointF> pts = m_curModeTypeData.worldPts;
 
