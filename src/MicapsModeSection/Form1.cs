@@ -87,12 +87,12 @@ namespace MicapsModeSection
         /// Keyed by layer count or layer index plus one; each value is "start;end;interval" as
         /// text, as written by UpdateSectionData.
         /// </summary>
-        private Dictionary<int, string> _setDictKey = new Dictionary<int, string>();
+        private Dictionary<int, string> _usedIsoRanges = new Dictionary<int, string>();
         /// <summary>
         /// Keyed by layer index; each value is the "start;end;interval" text for that layer's
         /// contours. A key here makes UpdateSectionData use these values instead of computing them.
         /// </summary>
-        private Dictionary<int, string> _getDictKey = new Dictionary<int, string>();
+        private Dictionary<int, string> _layerIsoRanges = new Dictionary<int, string>();
         /// <summary>
         /// -1 in all three fields means no user value, and the same -1 triple is passed to the
         /// adapter to let it pick its own contour range.
@@ -490,21 +490,21 @@ namespace MicapsModeSection
                         for (int j = 0; j < CurModeBasicInfo.LayerCount(); j++)
                         {
                             // The button text is taken as the layer index, so the settings are
-                            // stored under that index in _getDictKey.
+                            // stored under that index in _layerIsoRanges.
                             if (btn.Text == j.ToString())
                             {
-                                string getValue = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
+                                string layerRange = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
                                 // Dictionary.Add throws on a duplicate key, so an existing entry
                                 // is removed before the new one is added.
-                                if (_getDictKey.ContainsKey(j) == false)
+                                if (_layerIsoRanges.ContainsKey(j) == false)
                                 {
-                                    _getDictKey.Add(j, getValue);
+                                    _layerIsoRanges.Add(j, layerRange);
                                     break;
                                 }
                                 else
                                 {
-                                    _getDictKey.Remove(j);
-                                    _getDictKey.Add(j, getValue);
+                                    _layerIsoRanges.Remove(j);
+                                    _layerIsoRanges.Add(j, layerRange);
                                     break;
                                 }
                             }
@@ -1411,7 +1411,7 @@ namespace MicapsModeSection
 
                 // Per-layer contour settings are keyed by layer index, so they are dropped when
                 // the section type changes.
-                _getDictKey.Clear();
+                _layerIsoRanges.Clear();
                 ReloadData(false);
                 // Clears the chart now; the new chart is added when the background load completes.
                 this.m_itemCtrlMgr.Clear();
@@ -1888,15 +1888,15 @@ namespace MicapsModeSection
 
         /// <summary>
         /// Rebuilds every layer's drawing from data already loaded, without reading again. Contour
-        /// layers use the user range stored in _getDictKey for their index if there is one,
+        /// layers use the user range stored in _layerIsoRanges for their index if there is one,
         /// otherwise the adapter picks a range, which is written back to the layer so the property
         /// dialog shows it next time.
         /// </summary>
         void UpdateSectionData(ModeTypeInfo modeTypeInfo)
         {
-            string _setValue = "";
-            int _m_in = 0;
-            bool _bIsbn = false;
+            string refreshedRange = "";
+            int refreshedLayerIdx = 0;
+            bool bRangeRefreshed = false;
 
             if (modeTypeInfo == null)
                 return;
@@ -1916,7 +1916,7 @@ namespace MicapsModeSection
                 if (modeTypeInfo.modeType == EModeType.eTimeVertical || modeTypeInfo.modeType == EModeType.eSpaceVertical)
                     bIsSpace = true;
 
-                bool bRvsTimeAsisForTme = modeTypeInfo.reversTimeX;//翻转图形以后，时间从右向左递减
+                bool bRvsTimeAxis = modeTypeInfo.reversTimeX;//翻转图形以后，时间从右向左递减
 
                 layer.graphSubData.Clear();
                 layer.graphSubData.AdditionalInfo = null;
@@ -1933,17 +1933,17 @@ namespace MicapsModeSection
                 bool bProj = GetMsProjRect(ju, yju, ref projToRect);
 
                 //判断List是否大于0并且data值是不是已知的
-                bool bIsListDictAndDataDictCompare = false;
-                bool bIsReson = false;
+                bool bLayerRangeFound = false;
+                bool bRangePicked = false;
                 if (bProj)
                 {
                     EElementShowType showType = layer.layerInfo.elementInfo.showType;
                     if (showType == EElementShowType.eIsoLine || showType == EElementShowType.eSplash)
                     {
                         float fIsoSpacing = 1.0f;
-                        if (_getDictKey.Count > 0)
+                        if (_layerIsoRanges.Count > 0)
                         {
-                            foreach (KeyValuePair<int, string> kv in _getDictKey)
+                            foreach (KeyValuePair<int, string> kv in _layerIsoRanges)
                             {
                                 if (i == kv.Key)
                                 {
@@ -1959,14 +1959,14 @@ namespace MicapsModeSection
                                     {
                                         ModeSectionNDAdapter.AdaptMSIsoLineToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider,
                                                                                    projToRect, layer.layerInfo.elementInfo.labelColor, layer.layerInfo.elementInfo.labelShadowed,
-                                                                                    showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAsisForTme,
+                                                                                    showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAxis,
                                                                                     _IsoStartVal, _IsoEndVal, _IsoInterval, fIsoSpacing);
                                     }
                                     else
                                     {
                                         ModeSectionNDAdapter.AdaptMSIsoLineToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider,
                                                                            projToRect, layer.layerInfo.elementInfo.labelColor, layer.layerInfo.elementInfo.labelShadowed,
-                                                                           showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAsisForTme,
+                                                                           showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAxis,
                                                                            -1, -1, -1, fIsoSpacing);
                                         modeTypeInfo.stateInfo.elementInfo.bRefresh = false;
                                         _IsoStartVal = ModeSectionNDAdapter.IsoStartVal;
@@ -1974,69 +1974,69 @@ namespace MicapsModeSection
                                         _IsoInterval = ModeSectionNDAdapter.IsoInterval;
                                         // Kept so that after the loop the recomputed range
                                         // replaces the stored entry for that layer.
-                                        _setValue = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();//将状态都改变
-                                        _m_in = i;
-                                        _bIsbn = true;
+                                        refreshedRange = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();//将状态都改变
+                                        refreshedLayerIdx = i;
+                                        bRangeRefreshed = true;
                                     }
 
-                                    string getValues = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
-                                    if (_setDictKey.ContainsKey(i + 1) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
+                                    string usedRange = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
+                                    if (_usedIsoRanges.ContainsKey(i + 1) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
                                     {
-                                        _setDictKey.Remove(i + 1);
-                                        _setDictKey.Add(i + 1, getValues);
-                                        layer.layerInfo.elementInfo.isoInterval = getValues;//获取图层数据IsoInterval
+                                        _usedIsoRanges.Remove(i + 1);
+                                        _usedIsoRanges.Add(i + 1, usedRange);
+                                        layer.layerInfo.elementInfo.isoInterval = usedRange;//获取图层数据IsoInterval
                                     }
 
-                                    bIsListDictAndDataDictCompare = true;
+                                    bLayerRangeFound = true;
                                 }
                             }
                         }
                         else
                         {
                             ModeSectionNDAdapter.AdaptMSIsoLineToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider, projToRect, layer.layerInfo.elementInfo.labelColor,
-                                                                    layer.layerInfo.elementInfo.labelShadowed, showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAsisForTme
+                                                                    layer.layerInfo.elementInfo.labelShadowed, showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAxis
                                                                     , -1, -1, -1, fIsoSpacing);
-                            bIsReson = true;
+                            bRangePicked = true;
                             _IsoStartVal = ModeSectionNDAdapter.IsoStartVal;
                             _IsoEndVal = ModeSectionNDAdapter.IsoEndVal;
                             _IsoInterval = ModeSectionNDAdapter.IsoInterval;
 
-                            string setValus = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
+                            string usedRange = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
                             // The entry is keyed by layer count, so it is written once, for the
                             // last layer, unless a refresh asks for it every time.
-                            if ((_setDictKey.ContainsKey(modeTypeInfo.LayerCount()) == false && modeTypeInfo.LayerCount() - 1 == i) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
+                            if ((_usedIsoRanges.ContainsKey(modeTypeInfo.LayerCount()) == false && modeTypeInfo.LayerCount() - 1 == i) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
                             {
-                                if (_setDictKey.ContainsKey(modeTypeInfo.LayerCount()) == true)
+                                if (_usedIsoRanges.ContainsKey(modeTypeInfo.LayerCount()) == true)
                                 {
-                                    _setDictKey.Remove(modeTypeInfo.LayerCount());
+                                    _usedIsoRanges.Remove(modeTypeInfo.LayerCount());
                                 }
-                                _setDictKey.Add(modeTypeInfo.LayerCount(), setValus);
+                                _usedIsoRanges.Add(modeTypeInfo.LayerCount(), usedRange);
 
                                 //为了再次打开图像，双击的时候能够获取上次编辑的数据
-                                layer.layerInfo.elementInfo.isoInterval = setValus;
+                                layer.layerInfo.elementInfo.isoInterval = usedRange;
                                 modeTypeInfo.stateInfo.elementInfo.isoInterval = layer.layerInfo.elementInfo.isoInterval;
                             }
                         }
 
                         // Reached when stored settings exist but none is for this layer index; the
                         // adapter then picks the range.
-                        if (bIsListDictAndDataDictCompare == false && bIsReson == false)
+                        if (bLayerRangeFound == false && bRangePicked == false)
                         {
                             ModeSectionNDAdapter.AdaptMSIsoLineToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider, projToRect, layer.layerInfo.elementInfo.labelColor,
-                                                                    layer.layerInfo.elementInfo.labelShadowed, showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAsisForTme
+                                                                    layer.layerInfo.elementInfo.labelShadowed, showType == EElementShowType.eSplash, bIsSpace, bRvsTimeAxis
                                                                     , -1, -1, -1, fIsoSpacing);
                             _IsoStartVal = ModeSectionNDAdapter.IsoStartVal;
                             _IsoEndVal = ModeSectionNDAdapter.IsoEndVal;
                             _IsoInterval = ModeSectionNDAdapter.IsoInterval;
 
-                            string setValus = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
-                            if ((_setDictKey.ContainsKey(modeTypeInfo.LayerCount()) == false && modeTypeInfo.LayerCount() - 1 == i) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
+                            string usedRange = _IsoStartVal.ToString() + ";" + _IsoEndVal.ToString() + ";" + _IsoInterval.ToString();
+                            if ((_usedIsoRanges.ContainsKey(modeTypeInfo.LayerCount()) == false && modeTypeInfo.LayerCount() - 1 == i) || modeTypeInfo.stateInfo.elementInfo.bRefresh == true)
                             {
-                                _setDictKey.Remove(modeTypeInfo.LayerCount());
-                                _setDictKey.Add(modeTypeInfo.LayerCount(), setValus);
+                                _usedIsoRanges.Remove(modeTypeInfo.LayerCount());
+                                _usedIsoRanges.Add(modeTypeInfo.LayerCount(), usedRange);
 
                                 //为了再次打开图像，双击的时候能够获取上次编辑的数据
-                                layer.layerInfo.elementInfo.isoInterval = setValus;
+                                layer.layerInfo.elementInfo.isoInterval = usedRange;
                                 modeTypeInfo.stateInfo.elementInfo.isoInterval = layer.layerInfo.elementInfo.isoInterval;
                             }
                         }
@@ -2049,17 +2049,17 @@ namespace MicapsModeSection
                         if (showType == EElementShowType.eWindVane)
                             wsstyle = ESymbolType.eWindBarb;
 
-                        ModeSectionNDAdapter.AdaptMSWindToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider, projToRect, layer.layerInfo.elementInfo.color, wsstyle, bIsSpace, bRvsTimeAsisForTme);
+                        ModeSectionNDAdapter.AdaptMSWindToNData(layer.graphSubData, layer.layerInfo.stDT, layer.sectionDataProvider, projToRect, layer.layerInfo.elementInfo.color, wsstyle, bIsSpace, bRvsTimeAxis);
                     }
                 }
 
-                if(_getDictKey.ContainsKey(_m_in))
+                if(_layerIsoRanges.ContainsKey(refreshedLayerIdx))
                 {
-                    if(_bIsbn == true)
+                    if(bRangeRefreshed == true)
                     {
-                        _getDictKey.Remove(_m_in);
-                        _getDictKey.Add(_m_in, _setValue);
-                        _bIsbn = false;
+                        _layerIsoRanges.Remove(refreshedLayerIdx);
+                        _layerIsoRanges.Add(refreshedLayerIdx, refreshedRange);
+                        bRangeRefreshed = false;
                     }
                 }
             }
@@ -2667,13 +2667,13 @@ namespace MicapsModeSection
         //清除字典的数据
         private void ClearDict()
         {
-            foreach (KeyValuePair<int, string> kv in _setDictKey)
+            foreach (KeyValuePair<int, string> kv in _usedIsoRanges)
             {
-                _setDictKey.Remove(kv.Key);
+                _usedIsoRanges.Remove(kv.Key);
             }
-            foreach (KeyValuePair<int, string> kv in _getDictKey)
+            foreach (KeyValuePair<int, string> kv in _layerIsoRanges)
             {
-                _getDictKey.Remove(kv.Key);
+                _layerIsoRanges.Remove(kv.Key);
             }
         }
 
