@@ -352,8 +352,7 @@ namespace MicapsModeSection
                     colorDialog.ShowDialog();
 
                     SetFontColor(subData, colorDialog.Color);
-                    // Looked up again through Layer(subData); the same layer as subDataItem.
-                    CurModeBasicInfo.Layer(subData).layerInfo.elementInfo.labelColor = colorDialog.Color;//将颜色写入st_element中的labelColor，保存图片的时候调用上次的颜色
+                    subDataItem.layerInfo.elementInfo.labelColor = colorDialog.Color;//将颜色写入st_element中的labelColor，保存图片的时候调用上次的颜色
                     ctrl.ReLayout();
                     break;
                 }
@@ -383,8 +382,7 @@ namespace MicapsModeSection
                 subData.DataPoints[i].color = newColor;
             }
 
-            ItemSubDataInfo addInfo = subData.AdditionalInfo;
-            LabeledLinesInfo labledLine = addInfo as LabeledLinesInfo;
+            LabeledLinesInfo labledLine = subData.AdditionalInfo as LabeledLinesInfo;
             if (labledLine != null)
             {
                 int nCount = labledLine.LineInfoList.Length;
@@ -408,8 +406,7 @@ namespace MicapsModeSection
             if (subData.DataPoints == null)
                 return;
 
-            ItemSubDataInfo addInfo = subData.AdditionalInfo;
-            LabeledLinesInfo labledLine = addInfo as LabeledLinesInfo;
+            LabeledLinesInfo labledLine = subData.AdditionalInfo as LabeledLinesInfo;
             if (labledLine != null)
             {
                 int nCount = labledLine.LineInfoList.Length;
@@ -472,11 +469,11 @@ namespace MicapsModeSection
                 {
                     // isoInterval is written as "start;end;interval", e.g. "-20;40;4", so index 0
                     // is the start, 1 the end and 2 the spacing.
-                    string sIsoStEndInterval = subDataItem.layerInfo.elementInfo.isoInterval.ToString();
+                    string sIsoStEndInterval = subDataItem.layerInfo.elementInfo.isoInterval;
                     string[] arrayIsoStEndInterval = sIsoStEndInterval.Split(';');
-                    _IsoStartVal = float.Parse(arrayIsoStEndInterval[0].ToString());
-                    _IsoEndVal = float.Parse(arrayIsoStEndInterval[1].ToString());
-                    _IsoInterval = float.Parse(arrayIsoStEndInterval[2].ToString());
+                    _IsoStartVal = float.Parse(arrayIsoStEndInterval[0]);
+                    _IsoEndVal = float.Parse(arrayIsoStEndInterval[1]);
+                    _IsoInterval = float.Parse(arrayIsoStEndInterval[2]);
                     FormProperty formPro = new FormProperty(_IsoStartVal, _IsoEndVal, _IsoInterval);
                     formPro.ShowDialog();
                     // IsClose is read as the dialog's confirm flag; when it is false nothing is
@@ -868,8 +865,7 @@ namespace MicapsModeSection
                 }
                 catch (Exception ex)
                 {
-                    string s = ex.Message;
-                    MessageBox.Show(s);
+                    MessageBox.Show(ex.Message);
                 }
 
             }
@@ -990,9 +986,8 @@ namespace MicapsModeSection
                 int nB = int.Parse(b);
                 return Color.FromArgb(255, nR, nG, nB);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string s = ex.Message;
             }
 
             return Color.Blue;
@@ -1947,11 +1942,11 @@ namespace MicapsModeSection
                             {
                                 if (i == kv.Key)
                                 {
-                                    string sIsoStEndInterval = (string)kv.Value;
+                                    string sIsoStEndInterval = kv.Value;
                                     string[] arrayIsoStEndInterval = sIsoStEndInterval.Split(';');
-                                    _IsoStartVal = float.Parse(arrayIsoStEndInterval[0].ToString());
-                                    _IsoEndVal = float.Parse(arrayIsoStEndInterval[1].ToString());
-                                    _IsoInterval = float.Parse(arrayIsoStEndInterval[2].ToString());
+                                    _IsoStartVal = float.Parse(arrayIsoStEndInterval[0]);
+                                    _IsoEndVal = float.Parse(arrayIsoStEndInterval[1]);
+                                    _IsoInterval = float.Parse(arrayIsoStEndInterval[2]);
                                     // bRefresh false uses the stored user range. bRefresh true
                                     // (from the reload button) ignores it, recomputes the range
                                     // and resets the flag so later layers use their stored values.
@@ -2310,7 +2305,6 @@ namespace MicapsModeSection
                 acc += ju[i];
                 accml[i] = acc;
             }
-            float rvsyBase = 0;
             float rvsYEnd = accml[nCnt - 1];
             List<SLabel> lstSLables = new List<SLabel>();
             for (int i = 0; i < lstLabelIdx.Count; i++)
@@ -2320,7 +2314,7 @@ namespace MicapsModeSection
                 if (bRvsY)
                 {
                     // Reversed positions count back from the last one, so 0, 2, 5 become 5, 3, 0.
-                    d = rvsYEnd + rvsyBase - accml[idx];
+                    d = rvsYEnd - accml[idx];
                 }
                 lstSLables.Add(new SLabel(d, juValue[idx], labelColor,false, 0, angle));
             }
@@ -2344,11 +2338,10 @@ namespace MicapsModeSection
             maxY = valueRect.Y + valueRect.Height + space;
 
             float totalHeight = valueRect.Height;
-            float totalMethod = 0;
+            float totalDis = 0;
             foreach (var f in yjus)
             {
-                float dis = (float)f;
-                totalMethod += dis;
+                totalDis += f;
             }
             float curDisplay = 0;
             float curAccDis = 0;
@@ -2356,40 +2349,40 @@ namespace MicapsModeSection
             List<SLabel> lstGridLabels = new List<SLabel>();
 
             curAccDis += yjus[0];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "100", gridColor));
             curAccDis += yjus[1];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "150", gridColor));
             curAccDis += yjus[2];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "200", gridColor));
             curAccDis += yjus[3];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "250", gridColor));
             curAccDis += yjus[4];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "300", gridColor));
             curAccDis += yjus[5];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "400", gridColor));
             curAccDis += yjus[6];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "500", gridColor));
             curAccDis += yjus[7];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "600", gridColor));
             curAccDis += yjus[8];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "700", gridColor));
             curAccDis += yjus[9];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "850", gridColor));
             curAccDis += yjus[10];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "925", gridColor));
             curAccDis += yjus[11];
-            curDisplay = (totalMethod - curAccDis) / totalMethod * totalHeight + valueRect.Y;
+            curDisplay = (totalDis - curAccDis) / totalDis * totalHeight + valueRect.Y;
             lstGridLabels.Add(new SLabel(curDisplay, "1000", gridColor));
 
             return lstGridLabels.ToArray();
@@ -2615,13 +2608,13 @@ namespace MicapsModeSection
             //重绘
             if (UpdateChartLonLatEvent != null)
             {
-                UpdateChartLonLatEvent(Double.Parse(txtStartptlon.Text.ToString().Trim()), Double.Parse(txtStartptlat.Text.ToString().Trim()), Double.Parse(txtEndptlon.Text.ToString().Trim()), Double.Parse(txtEndptlat.Text.ToString().Trim()));
+                UpdateChartLonLatEvent(Double.Parse(txtStartptlon.Text.Trim()), Double.Parse(txtStartptlat.Text.Trim()), Double.Parse(txtEndptlon.Text.Trim()), Double.Parse(txtEndptlat.Text.Trim()));
             }
             PointF[] pts = new PointF[2];
-            pts[0].X = float.Parse(txtStartptlon.Text.ToString().Trim());
-            pts[0].Y = float.Parse(txtStartptlat.Text.ToString().Trim());
-            pts[1].X = float.Parse(txtEndptlon.Text.ToString().Trim());
-            pts[1].Y = float.Parse(txtEndptlat.Text.ToString().Trim());
+            pts[0].X = float.Parse(txtStartptlon.Text.Trim());
+            pts[0].Y = float.Parse(txtStartptlat.Text.Trim());
+            pts[1].X = float.Parse(txtEndptlon.Text.Trim());
+            pts[1].Y = float.Parse(txtEndptlat.Text.Trim());
             CurModeBasicInfo.pts = pts;
             UpdateSectionData(CurModeBasicInfo);
         }
@@ -2635,11 +2628,11 @@ namespace MicapsModeSection
             if (UpdateChartLonLatEvent != null)
             {
                 // A point section has no end point, so 0, 0 are sent in its place.
-                UpdateChartLonLatEvent(Double.Parse(txtLongitudePoint.Text.ToString().Trim()), Double.Parse(txtLatitudePoint.Text.ToString().Trim()), 0, 0);
+                UpdateChartLonLatEvent(Double.Parse(txtLongitudePoint.Text.Trim()), Double.Parse(txtLatitudePoint.Text.Trim()), 0, 0);
             }
             PointF[] pts = new PointF[1];
-            pts[0].X = float.Parse(txtLongitudePoint.Text.ToString().Trim());
-            pts[0].Y = float.Parse(txtLatitudePoint.Text.ToString().Trim());
+            pts[0].X = float.Parse(txtLongitudePoint.Text.Trim());
+            pts[0].Y = float.Parse(txtLatitudePoint.Text.Trim());
             CurModeBasicInfo.pts = pts;
             UpdateSectionData(CurModeBasicInfo);
         }
@@ -2653,13 +2646,13 @@ namespace MicapsModeSection
             //重绘
             if (UpdateChartLonLatEvent != null)
             {
-                UpdateChartLonLatEvent(Double.Parse(txtSVStartptlon.Text.ToString().Trim()), Double.Parse(txtSVStartptlat.Text.ToString().Trim()), Double.Parse(txtSVEndptlon.Text.ToString().Trim()), Double.Parse(txtSVEndptlat.Text.ToString().Trim()));
+                UpdateChartLonLatEvent(Double.Parse(txtSVStartptlon.Text.Trim()), Double.Parse(txtSVStartptlat.Text.Trim()), Double.Parse(txtSVEndptlon.Text.Trim()), Double.Parse(txtSVEndptlat.Text.Trim()));
             }
             PointF[] pts = new PointF[2];
-            pts[0].X = float.Parse(txtSVStartptlon.Text.ToString().Trim());
-            pts[0].Y = float.Parse(txtSVStartptlat.Text.ToString().Trim());
-            pts[1].X = float.Parse(txtSVEndptlon.Text.ToString().Trim());
-            pts[1].Y = float.Parse(txtSVEndptlat.Text.ToString().Trim());
+            pts[0].X = float.Parse(txtSVStartptlon.Text.Trim());
+            pts[0].Y = float.Parse(txtSVStartptlat.Text.Trim());
+            pts[1].X = float.Parse(txtSVEndptlon.Text.Trim());
+            pts[1].Y = float.Parse(txtSVEndptlat.Text.Trim());
             CurModeBasicInfo.pts = pts;
             UpdateSectionData(CurModeBasicInfo);
         }
