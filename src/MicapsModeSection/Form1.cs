@@ -476,9 +476,8 @@ namespace MicapsModeSection
                     _IsoInterval = float.Parse(arrayIsoStEndInterval[2]);
                     FormProperty formPro = new FormProperty(_IsoStartVal, _IsoEndVal, _IsoInterval);
                     formPro.ShowDialog();
-                    // IsClose is read as the dialog's confirm flag; when it is false nothing is
-                    // changed and no redraw happens.
-                    if (formPro.IsClose == true)
+                    // When the dialog was not confirmed nothing is changed and no redraw happens.
+                    if (formPro.IsConfirmed == true)
                     {
                         _IsoStartVal = formPro.ELineStartValue;
                         _IsoEndVal = formPro.ELineEndValue;

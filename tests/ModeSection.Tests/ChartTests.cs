@@ -77,9 +77,9 @@ namespace ModeSection.Tests
         }
 
         // The object FormProperty's grid edits.
-        static Customer Grid(Form dialog)
+        static ContourSettings Grid(Form dialog)
         {
-            return Field<Customer>(dialog, "cus");
+            return Field<ContourSettings>(dialog, "settings");
         }
 
         // Pixels of the chart's screenshot in HGT's blue (0, 0, 255).

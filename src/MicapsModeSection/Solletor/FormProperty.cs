@@ -7,14 +7,14 @@ namespace MicapsModeSection.Solletor
     public partial class FormProperty : Form
     {
         /// <summary>
-        /// Set true only by the OK button; callers check IsClose before taking the three values.
+        /// Set true only by the OK button; callers check IsConfirmed before taking the three values.
         /// </summary>
-        private bool bIsClose = false; //是否为关闭窗体
+        private bool bIsConfirmed = false; //是否按确定关闭窗体
         /// <summary>
         /// Edited in the grid. The fields below are overwritten from it only on OK, so Cancel or
         /// closing the window keeps the constructor values.
         /// </summary>
-        Customer cus = new Customer();
+        ContourSettings settings = new ContourSettings();
         private float _ELineStartValue = 0;
         private float _ELineEndValue = 0;
         private float _ELineAnalysisInterval = 0;
@@ -31,9 +31,9 @@ namespace MicapsModeSection.Solletor
         }
 
         //返回标识
-        public Boolean IsClose
+        public Boolean IsConfirmed
         {
-            get { return bIsClose; }
+            get { return bIsConfirmed; }
         }
 
         //等值线起始值
@@ -56,28 +56,28 @@ namespace MicapsModeSection.Solletor
         private void FormProperty_Load(object sender, EventArgs e)
         {
             //赋值
-            cus.起始值 = _ELineStartValue;
-            cus.结束值 = _ELineEndValue;
-            cus.分析间隔 = _ELineAnalysisInterval;
+            settings.起始值 = _ELineStartValue;
+            settings.结束值 = _ELineEndValue;
+            settings.分析间隔 = _ELineAnalysisInterval;
 
             //载入自定义类中的属性和值
             propertyGrid1.PropertySort = PropertySort.Categorized;
-            // The grid writes straight into cus, and categorized sorting groups the rows under the
+            // The grid writes straight into settings, and categorized sorting groups the rows under the
             // Category text.
-            propertyGrid1.SelectedObject = cus;
+            propertyGrid1.SelectedObject = settings;
         }
 
         //确定按钮
         private void btEnsure_Click(object sender, EventArgs e)
         {
             //是该窗体已经被关闭
-            bIsClose = true;
+            bIsConfirmed = true;
 
             //给属性赋值
-            _ELineAnalysisInterval = cus.分析间隔;
+            _ELineAnalysisInterval = settings.分析间隔;
             // Values are copied back before Close, so they are ready when the caller resumes.
-            _ELineStartValue = cus.起始值;
-            _ELineEndValue = cus.结束值;
+            _ELineStartValue = settings.起始值;
+            _ELineEndValue = settings.结束值;
 
             Close();
         }
@@ -86,22 +86,22 @@ namespace MicapsModeSection.Solletor
         private void btClose_Click(object sender, EventArgs e)
         {
             // Closing from the title bar also leaves this false.
-            bIsClose = false;  //值为false
+            bIsConfirmed = false;  //值为false
             Close();
         }
 
         //窗体关闭事件
         private void FormProperty_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (!bIsClose)
+            if (!bIsConfirmed)
             {
-                bIsClose = false; //值为false
+                bIsConfirmed = false; //值为false
             }
         }
     }
 
-    //自定义类 Customer
-    public class Customer
+    //自定义类 ContourSettings
+    public class ContourSettings
     {
         //变量
         private float _ELineStartValue;
