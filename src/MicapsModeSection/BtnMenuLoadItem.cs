@@ -50,7 +50,7 @@ namespace MicapsModeSection
         {
             // Each call adds the handler again without removing the previous one, so requesting
             // the item twice makes one click run the external handler twice.
-            propBtnPickColor.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnPickColor.ExternClickPropBtnMenuEvent += externMenuHandler;
             // Idx is overwritten on the shared instance, so the most recent caller's index wins
             // for every menu that holds this item.
             propBtnPickColor.Idx = idx;
@@ -86,7 +86,7 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetFontColorMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtnFontColor.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnFontColor.ExternClickPropBtnMenuEvent += externMenuHandler;
             propBtnFontColor.Idx = idx;
             return propBtnFontColor;
         }
@@ -118,7 +118,7 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetHideMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtnHide.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnHide.ExternClickPropBtnMenuEvent += externMenuHandler;
             propBtnHide.Idx = idx;
             return propBtnHide;
         }
@@ -156,7 +156,7 @@ namespace MicapsModeSection
         /// Has no click handler of its own. Only the external handlers added through
         /// GetSurfaceLineMenuItem react to a click.
         /// </summary>
-        static NPropBtnMenuItem propBtn = new NPropBtnMenuItem(
+        static NPropBtnMenuItem propBtnSurfaceLine = new NPropBtnMenuItem(
                     "等值面",
                     MSIconResHelper.GetResIcon(PropBtnToCurvesImgStr),
                     0,
@@ -165,9 +165,9 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetSurfaceLineMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtn.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
-            propBtn.Idx = idx;
-            return propBtn;
+            propBtnSurfaceLine.ExternClickPropBtnMenuEvent += externMenuHandler;
+            propBtnSurfaceLine.Idx = idx;
+            return propBtnSurfaceLine;
         }
         private static void PropBtnSurfaceLineMenuItemPre(NItemCtrlBase ctrl, NItemPropArea area, NItemPropBtn btn)
         {
@@ -177,14 +177,14 @@ namespace MicapsModeSection
             // untouched.
             if (BtnMenuLoadItem.bLines)
             {
-                propBtn.Text = "等值面";
-                propBtn.Image = MSIconResHelper.GetResIcon(PropBtnToSplashImgStr);
+                propBtnSurfaceLine.Text = "等值面";
+                propBtnSurfaceLine.Image = MSIconResHelper.GetResIcon(PropBtnToSplashImgStr);
                 bLines = false;
             }
             else
             {
-                propBtn.Text = "等值线";
-                propBtn.Image = MSIconResHelper.GetResIcon(PropBtnToCurvesImgStr);
+                propBtnSurfaceLine.Text = "等值线";
+                propBtnSurfaceLine.Image = MSIconResHelper.GetResIcon(PropBtnToCurvesImgStr);
                 bSplash = false;
             }
         }
@@ -203,7 +203,7 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetPropertyMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtnProperty.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnProperty.ExternClickPropBtnMenuEvent += externMenuHandler;
             propBtnProperty.Idx = idx;
             return propBtnProperty;
         }
@@ -229,7 +229,7 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetWindMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtnWind.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnWind.ExternClickPropBtnMenuEvent += externMenuHandler;
             propBtnWind.Idx = idx;
             return propBtnWind;
         }
@@ -263,7 +263,7 @@ namespace MicapsModeSection
                     null);
         public static NCharts.PropBtnMenuItem GetDeleteMenuItem(int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            propBtnDelete.ExternClickPropBtnMenuEvent += externMenuHandler as NExternClickPropBtnMenu;
+            propBtnDelete.ExternClickPropBtnMenuEvent += externMenuHandler;
             propBtnDelete.Idx = idx;
             return propBtnDelete;
         }
@@ -287,7 +287,7 @@ namespace MicapsModeSection
         /// </summary>
         public static NCharts.PropBtnMenuItem GenColorMenuItem(Color color, string text, int idx, NExternClickPropBtnMenu externMenuHandler)
         {
-            return new NCharts.NPropBtnMenuItemColor(color, text, idx, new NCharts.PrePropBtnMenuHandler(PropBtnMenuItemPre_Color), new NCharts.ClickPropBtnMenuHandler(PropBtnMenuItemClick_Color), externMenuHandler as NExternClickPropBtnMenu);
+            return new NCharts.NPropBtnMenuItemColor(color, text, idx, new NCharts.PrePropBtnMenuHandler(PropBtnMenuItemPre_Color), new NCharts.ClickPropBtnMenuHandler(PropBtnMenuItemClick_Color), externMenuHandler);
         }
         private static void PropBtnMenuItemPre_Color(NItemCtrlBase ctrl, NItemPropArea area, NItemPropBtn btn)
         {

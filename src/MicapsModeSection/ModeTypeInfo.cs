@@ -136,13 +136,13 @@ namespace MicapsModeSection
             bool ret = false;
             if (idx != -1)
             {
-                EElementShowType inty = layer.layerInfo.elementInfo.showType;
-                if (inty == EElementShowType.eSplash)
+                EElementShowType showType = layer.layerInfo.elementInfo.showType;
+                if (showType == EElementShowType.eSplash)
                 {
                     layer.layerInfo.elementInfo.showType = EElementShowType.eIsoLine;
                     ret = false;
                 }
-                else if (inty == EElementShowType.eIsoLine)
+                else if (showType == EElementShowType.eIsoLine)
                 {
                     layer.layerInfo.elementInfo.showType = EElementShowType.eSplash;
                     ret = true;
@@ -160,13 +160,13 @@ namespace MicapsModeSection
             bool ret = false;
             if (idx != -1)
             {
-                EElementShowType inty = layer.layerInfo.elementInfo.showType;
-                if (inty == EElementShowType.eWind)
+                EElementShowType showType = layer.layerInfo.elementInfo.showType;
+                if (showType == EElementShowType.eWind)
                 {
                     layer.layerInfo.elementInfo.showType = EElementShowType.eWindVane;
                     ret = true;
                 }
-                else if (inty == EElementShowType.eWindVane)
+                else if (showType == EElementShowType.eWindVane)
                 {
                     layer.layerInfo.elementInfo.showType = EElementShowType.eWind;
                     ret = false;
