@@ -60,21 +60,18 @@ namespace Micaps.AddIn.ModeSection
                 MessageBody msgBody = args.Message;
                 try
                 {
-                    // All three commands open the same view through CreateSection2; only the
+                    // All three commands open the same view through CreateSection; only the
                     // UserData list differs.
                     switch (msgBody.Command)
                     {
                         case "OpenTimeHorizontalMode": 
-                            List<string> list = msgBody.UserData as List<string>;
-                            ModeSectionViewChartManager.CreateSection2(list);
+                            ModeSectionViewChartManager.CreateSection(msgBody.UserData as List<string>);
                             break;
                         case "OpenTimeVerticalMode":
-                            List<string> list2 = msgBody.UserData as List<string>;
-                            ModeSectionViewChartManager.CreateSection2(list2);
+                            ModeSectionViewChartManager.CreateSection(msgBody.UserData as List<string>);
                             break;
                         case "OpenSpaceVerticalMode":
-                            List<string> list3 = msgBody.UserData as List<string>;
-                            ModeSectionViewChartManager.CreateSection2(list3);
+                            ModeSectionViewChartManager.CreateSection(msgBody.UserData as List<string>);
                             break;
                         default:
                             break;

@@ -121,7 +121,6 @@ namespace Micaps.AddIn.ModeSection
         /// <param name="e"></param>
         private void ModeSectionDrawBox_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            var z = this.DataContext;
         }
         #region interfaces implemented - IDrawBoxView
 

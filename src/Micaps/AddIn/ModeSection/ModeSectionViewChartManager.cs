@@ -22,7 +22,7 @@ namespace Micaps.AddIn.ModeSection
         /// </summary>
         private renvofen.micaps3.C_ChartBase chart = null;
         /// <summary>
-        /// Created lazily by CreateSection or CreateSection2 and kept for the life of the process,
+        /// Created lazily by CreateSection and kept for the life of the process,
         /// together with its view list.
         /// </summary>
         internal static ModeSectionViewChartManager instance = null;
@@ -154,7 +154,7 @@ namespace Micaps.AddIn.ModeSection
         /// as given, then a date parsed with the current culture. A null or short list, or an
         /// unreadable date, throws before the layer is created.
         /// </summary>
-        internal static void CreateSection2(List<string> list)
+        internal static void CreateSection(List<string> list)
         {
             string appRoot = FileUtility.ApplicationRootPath;
             string resourceRoot = string.Empty;
@@ -212,8 +212,7 @@ namespace Micaps.AddIn.ModeSection
             MouseMessageHandleChart msgChart = this.chart as MouseMessageHandleChart;
             if (msgChart != null)
             {
-                System.Windows.Point[] pt = (((ModeSectionRenderView)sender).LonLatPt);
-                msgChart.UpdateLonLat(pt);
+                msgChart.UpdateLonLat(((ModeSectionRenderView)sender).LonLatPt);
             }
         }
 
@@ -223,8 +222,7 @@ namespace Micaps.AddIn.ModeSection
             MouseMessageHandleChart msgChart = this.chart as MouseMessageHandleChart;
             if (msgChart != null)
             {
-                var InitialParams = (((ModeSectionRenderView)sender).InitialParams);
-                msgChart.NotifyInitParams(InitialParams);
+                msgChart.NotifyInitParams(((ModeSectionRenderView)sender).InitialParams);
             }
         }
 
@@ -233,8 +231,7 @@ namespace Micaps.AddIn.ModeSection
             MouseMessageHandleChart msgChart = this.chart as MouseMessageHandleChart;
             if (msgChart != null)
             {
-                var mode = (((ModeSectionRenderView)sender).ModeType);
-                msgChart.NotifyModeTypeChanged(mode);
+                msgChart.NotifyModeTypeChanged(((ModeSectionRenderView)sender).ModeType);
             }
 
         }
@@ -249,8 +246,7 @@ namespace Micaps.AddIn.ModeSection
             MouseMessageHandleChart msgChart = this.chart as MouseMessageHandleChart;
             if (msgChart != null)
             {
-                var enabled = (((ModeSectionRenderView)sender).IsDrawingEnabled);
-                msgChart.NotifyDrawingEnabledChanged(enabled);
+                msgChart.NotifyDrawingEnabledChanged(((ModeSectionRenderView)sender).IsDrawingEnabled);
             }
 
         }

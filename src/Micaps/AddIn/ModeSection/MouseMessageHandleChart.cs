@@ -413,8 +413,7 @@ namespace Micaps.AddIn.ModeSection
                     {
                         // Camera manipulation is locked so the drag does not also pan the map.
                         map.ViewWidget.GLPainterCtrl.EnableCamManip(false);
-                        PointF newWorldCoord = curPointImgCd;
-                        pts[m_curSelectedPtIdx] = newWorldCoord;
+                        pts[m_curSelectedPtIdx] = curPointImgCd;
                         m_bPtsModified = true;
                     }
                     else if (m_curSelectedLineIdx > -1 && m_curSelectedLineIdx < pts.Count - 1)
